@@ -547,7 +547,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
 
         string strSql = "";
 
-        strSql = "INSERT INTO Vendors(VendorID, InsertDate, InputBy)" +
+        strSql = "INSERT INTO vendors(VendorID, InsertDate, InputBy)" +
                         "VALUES(" + vendor.VendorId + ", " +
                                    pRoMiSeUtil.pRoMiSeUtil.FormatDateTimeForMySQL(System.DateTime.Now) + ", " +
                                    vendor.InputBy + ") ";

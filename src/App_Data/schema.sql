@@ -1,0 +1,44 @@
+-- Tables of the vendors screen. Re-running it is harmless.
+CREATE TABLE IF NOT EXISTS shop_data (
+  ShopID INT NOT NULL PRIMARY KEY,
+  ShopName VARCHAR(100) NOT NULL DEFAULT ''
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS vendorgroup (
+  VendorGroupID INT NOT NULL PRIMARY KEY,
+  VendorGroupCode VARCHAR(50) NOT NULL DEFAULT '',
+  VendorGroupName VARCHAR(100) NOT NULL DEFAULT '',
+  ShopID INT NOT NULL DEFAULT 0
+) DEFAULT CHARSET = utf8mb4;
+
+CREATE TABLE IF NOT EXISTS vendors (
+  VendorID INT NOT NULL PRIMARY KEY,
+  VendorGroupID INT NOT NULL DEFAULT 0,
+  ShopID INT NOT NULL DEFAULT 0,
+  VendorCode VARCHAR(50) NOT NULL DEFAULT '',
+  VendorName VARCHAR(100) NOT NULL DEFAULT '',
+  VendorFirstName VARCHAR(100) NOT NULL DEFAULT '',
+  VendorLastName VARCHAR(100) NOT NULL DEFAULT '',
+  VendorAddress1 VARCHAR(255) NOT NULL DEFAULT '',
+  VendorAddress2 VARCHAR(255) NOT NULL DEFAULT '',
+  VendorCity VARCHAR(100) NOT NULL DEFAULT '',
+  VendorProvince INT NOT NULL DEFAULT 0,
+  VendorZipCode VARCHAR(20) NOT NULL DEFAULT '',
+  VendorTelephone VARCHAR(50) NOT NULL DEFAULT '',
+  VendorMobile VARCHAR(50) NOT NULL DEFAULT '',
+  VendorFax VARCHAR(50) NOT NULL DEFAULT '',
+  VendorEmail VARCHAR(100) NOT NULL DEFAULT '',
+  VendorAdditional TEXT,
+  DefaultTaxType INT NOT NULL DEFAULT 0,
+  VendorTermOfPayment INT NOT NULL DEFAULT 0,
+  VendorCreditDay INT NOT NULL DEFAULT 0,
+  VendorTaxID VARCHAR(50) NOT NULL DEFAULT '',
+  VendorCompanyType INT NOT NULL DEFAULT 0,
+  VendorCompanyBranchNo VARCHAR(50) NOT NULL DEFAULT '',
+  InsertDate DATETIME NULL,
+  UpdateDate DATETIME NULL,
+  InputBy INT NOT NULL DEFAULT 0
+) DEFAULT CHARSET = utf8mb4;
+
+-- The shop of web.config's DBShopID.
+INSERT IGNORE INTO shop_data (ShopID, ShopName) VALUES (1, 'Main Shop');

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="VendorsDataXML.aspx.cs" Inherits="Inventory_DataXML_VendorsDataXML" %>
