@@ -110,6 +110,8 @@ public class VendorsDataXMLTests
         Assert.Equal("1", Site.Json(Site.Call("edit", edited), "addStatus"));
         row = Assert.Single(Site.Rows(Site.Call("load", ("vgrid", group.ToString()))));
         Assert.Equal(("Acme Dairy Ltd", "45", "0", ""), (row[2], row[19], row[24], row[25]));
+        Assert.Equal("1", Site.Json(Site.Call("edit", edited.Where(f => f.Item1 != "txtCreditExp").ToArray()), "addStatus"));
+        Assert.Equal("0", Assert.Single(Site.Rows(Site.Call("load", ("vgrid", group.ToString()))))[19]);
 
         Assert.Equal("", Site.Call("delVendor", ("txtVendorId", id.ToString())));
         Assert.Empty(Site.Rows(Site.Call("load", ("vgrid", group.ToString()))));
@@ -130,6 +132,8 @@ public class VendorsDataXMLTests
         var row = Assert.Single(Site.Rows(Site.Call("load", ("vgrid", fruit.ToString()))));
         Assert.Equal((fruitCode, "Fresh " + fruitCode, fruitName, "Main Shop", fruitVendor.ToString(), "TAX" + fruitVendor),
             (row[1], row[2], row[3], row[7], row[9], row[23]));
+        row = Assert.Single(Site.Rows(Site.Post(("action", "load"), ("staffId", "1"), ("langId", "1"), ("vgrid", fruit.ToString()))));
+        Assert.Equal(fruitVendor.ToString(), row[9]);
 
         row = Assert.Single(Site.Rows(Site.Call("load", ("vgrid", fruit.ToString()), ("vendorCode", meatCode.Substring(1)))));
         Assert.Equal(meatVendor.ToString(), row[9]);

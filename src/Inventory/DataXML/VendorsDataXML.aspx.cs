@@ -166,7 +166,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         }
         else
         {
-            txtCreditExp = "";
+            txtCreditExp = "0";
         }
 
         if (Request.Params["slPayType"] != null)
@@ -184,7 +184,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         }
         else
         {
-            ddlAddEditVenderGroup = "";
+            ddlAddEditVenderGroup = "0";
         }
 
         if (Request.Params["txtVendorCode"] != null)
@@ -575,7 +575,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         }
         else {
 
-                posInv.Vendor_ListVendor_FullDetail(vendorGroupId, Int32.Parse(Request.Params.Get("shopId")), ref obj, ref errMesg);
+                posInv.Vendor_ListVendor_FullDetail(vendorGroupId, Int32.Parse(shopId), ref obj, ref errMesg);
 
         }
 
@@ -640,7 +640,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         writer.WriteEndElement();
         writer.WriteEndDocument();
         writer.Flush();
-        this.Response.End();
+        this.Context.ApplicationInstance.CompleteRequest();
     }
 
     protected void GenerateVenderGroupXML()
@@ -688,7 +688,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         writer.WriteEndElement();
         writer.WriteEndDocument();
         writer.Flush();
-        this.Response.End();
+        this.Context.ApplicationInstance.CompleteRequest();
     }
     
 
