@@ -243,16 +243,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         }
         else
         {
-            txtTaxID = ""; ;
-        }
-
-        if (Request.Params["txtVendorTaxID"] != null)
-        {
-            txtTaxID = Request.Params["txtVendorTaxID"];
-        }
-        else
-        {
-            txtTaxID = ""; ;
+            txtTaxID = "";
         }
 
         if (Request.Params["txtVendorCompanyBranchNo"] != null)
@@ -261,7 +252,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         }
         else
         {
-            txtCompanyBranchNo = ""; ;
+            txtCompanyBranchNo = "";
         }
 
         if (Request.Params["txtVendorCompanyType"] != null)
@@ -316,13 +307,11 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                     break;
 
                 case "getMaxVendorId":
-                    nextId = 0;       
                     nextId = vendor.GetMaxVendorId(dbUtil, conn);
                     this.Response.Write("{\"maxVendorId\":\"" + nextId + "\"}");
                     break;
 
                 case "getMaxVendorGroupId":
-                    nextGroupId = 0;
                     nextGroupId = vendor.GetMaxVendorGroupId(dbUtil, conn);
                     if (nextGroupId == 0)
                         nextGroupId = 1;
@@ -440,9 +429,8 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                             string vendorGroupName = (this.Request.Params.Get("vendorGroupName") != null) ? this.Request.Params.Get("vendorGroupName") : "";
 
                     InventoryStockCount.Vendors ven = vendor.getVendorGroupShopId(conn,Int32.Parse(vendorGroupId), vendorGroupName);
-                    string json = "";
                     System.Web.Script.Serialization.JavaScriptSerializer ser = new System.Web.Script.Serialization.JavaScriptSerializer();
-                    json = ser.Serialize(ven);
+                    string json = ser.Serialize(ven);
 
                     Response.Clear();
                     Response.ContentType = "application/json";
@@ -469,7 +457,6 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
     private bool UpdateVendor(CDBUtil dbUtil, MySql.Data.MySqlClient.MySqlConnection conn)
     {
         int returnValue = 0;
-        string sql = "";
 
         string txtVendorTaxId = "";
         bool hasTaxFields = false;
@@ -485,9 +472,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                 "VendorCompanyBranchNo = @VendorCompanyBranchNo ";
         }
 
-        CultureInfo cultureInfo = CultureInfo.InvariantCulture;
-
-        sql = " UPDATE vendors SET " +
+        string sql = " UPDATE vendors SET " +
                " VendorGroupID=" + vendor.VendorGroupId +
                ", ShopID=" + vendor.ShopId + ", " +
                " VendorName=@VendorName, " +
@@ -543,11 +528,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
 
     private bool AddNewVendor(CDBUtil dbUtil, MySql.Data.MySqlClient.MySqlConnection conn)
     {
-        CultureInfo cultureInfo = CultureInfo.InvariantCulture;
-
-        string strSql = "";
-
-        strSql = "INSERT INTO vendors(VendorID, InsertDate, InputBy)" +
+        string strSql = "INSERT INTO vendors(VendorID, InsertDate, InputBy)" +
                         "VALUES(" + vendor.VendorId + ", " +
                                    pRoMiSeUtil.pRoMiSeUtil.FormatDateTimeForMySQL(System.DateTime.Now) + ", " +
                                    vendor.InputBy + ") ";
@@ -563,7 +544,6 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         string vendorName = (Request.Params.Get("vendorName") != null) ? Request.Params.Get("vendorName") : "";
         string errMesg = "";
         List<POSInventoryPOROModule.VendorFullDetail_Data> obj = new List<POSInventoryPOROModule.VendorFullDetail_Data>();
-            string shopids = Request.Params.Get("shopId");
 
         if (vendorCode != "")
         {
@@ -668,8 +648,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         {
             for (int i = 0; i < obj.Count; i++)
             {
-                InventoryStockCount.Vendors vds = new InventoryStockCount.Vendors();
-                InventoryStockCount.Vendors r = (InventoryStockCount.Vendors)vds.getEachVendorGroup(conn, obj[i].VendorShopID);
+                InventoryStockCount.Vendors r = new InventoryStockCount.Vendors().getEachVendorGroup(conn, obj[i].VendorShopID);
 
                 writer.WriteStartElement("row");
                 writer.WriteAttributeString("id", (i + 1).ToString());
