@@ -94,36 +94,36 @@ namespace POSInventoryPOROModule
                 {
                     cmd.Parameters.AddWithValue("@shop", shopId);
                     cmd.Parameters.AddWithValue("@value", value);
-                    using (MySqlDataReader r = cmd.ExecuteReader())
+                    using (MySqlDataReader reader = cmd.ExecuteReader())
                     {
-                        while (r.Read())
+                        while (reader.Read())
                         {
-                            VendorFullDetail_Data v = new VendorFullDetail_Data();
-                            v.VendorID = Convert.ToInt32(r["VendorID"]);
-                            v.VendorGroupID = Convert.ToInt32(r["VendorGroupID"]);
-                            v.VendorProvinceID = Convert.ToInt32(r["VendorProvince"]);
-                            v.DefaultTaxType = Convert.ToInt32(r["DefaultTaxType"]);
-                            v.CreditDay = Convert.ToInt32(r["VendorCreditDay"]);
-                            v.TermOfPayment = Convert.ToInt32(r["VendorTermOfPayment"]);
-                            v.VendorShopID = Convert.ToInt32(r["ShopID"]);
-                            v.VendorCompanyType = Convert.ToInt32(r["VendorCompanyType"]);
-                            v.VendorCode = Convert.ToString(r["VendorCode"]);
-                            v.VendorName = Convert.ToString(r["VendorName"]);
-                            v.VendorGroupName = Convert.ToString(r["GroupName"]);
-                            v.VendorFirstName = Convert.ToString(r["VendorFirstName"]);
-                            v.VendorLastName = Convert.ToString(r["VendorLastName"]);
-                            v.VendorTelephone = Convert.ToString(r["VendorTelephone"]);
-                            v.VendorShopName = Convert.ToString(r["ShopName"]);
-                            v.VendorAddress1 = Convert.ToString(r["VendorAddress1"]);
-                            v.VendorAddress2 = Convert.ToString(r["VendorAddress2"]);
-                            v.VendorCity = Convert.ToString(r["VendorCity"]);
-                            v.VendorZipCode = Convert.ToString(r["VendorZipCode"]);
-                            v.VendorMobile = Convert.ToString(r["VendorMobile"]);
-                            v.VendorFax = Convert.ToString(r["VendorFax"]);
-                            v.VendorEMail = Convert.ToString(r["VendorEmail"]);
-                            v.VendorTaxID = Convert.ToString(r["VendorTaxID"]);
-                            v.VendorCompanyBranchNo = Convert.ToString(r["VendorCompanyBranchNo"]);
-                            vendors.Add(v);
+                            VendorFullDetail_Data vendor = new VendorFullDetail_Data();
+                            vendor.VendorID = Convert.ToInt32(reader["VendorID"]);
+                            vendor.VendorGroupID = Convert.ToInt32(reader["VendorGroupID"]);
+                            vendor.VendorProvinceID = Convert.ToInt32(reader["VendorProvince"]);
+                            vendor.DefaultTaxType = Convert.ToInt32(reader["DefaultTaxType"]);
+                            vendor.CreditDay = Convert.ToInt32(reader["VendorCreditDay"]);
+                            vendor.TermOfPayment = Convert.ToInt32(reader["VendorTermOfPayment"]);
+                            vendor.VendorShopID = Convert.ToInt32(reader["ShopID"]);
+                            vendor.VendorCompanyType = Convert.ToInt32(reader["VendorCompanyType"]);
+                            vendor.VendorCode = Convert.ToString(reader["VendorCode"]);
+                            vendor.VendorName = Convert.ToString(reader["VendorName"]);
+                            vendor.VendorGroupName = Convert.ToString(reader["GroupName"]);
+                            vendor.VendorFirstName = Convert.ToString(reader["VendorFirstName"]);
+                            vendor.VendorLastName = Convert.ToString(reader["VendorLastName"]);
+                            vendor.VendorTelephone = Convert.ToString(reader["VendorTelephone"]);
+                            vendor.VendorShopName = Convert.ToString(reader["ShopName"]);
+                            vendor.VendorAddress1 = Convert.ToString(reader["VendorAddress1"]);
+                            vendor.VendorAddress2 = Convert.ToString(reader["VendorAddress2"]);
+                            vendor.VendorCity = Convert.ToString(reader["VendorCity"]);
+                            vendor.VendorZipCode = Convert.ToString(reader["VendorZipCode"]);
+                            vendor.VendorMobile = Convert.ToString(reader["VendorMobile"]);
+                            vendor.VendorFax = Convert.ToString(reader["VendorFax"]);
+                            vendor.VendorEMail = Convert.ToString(reader["VendorEmail"]);
+                            vendor.VendorTaxID = Convert.ToString(reader["VendorTaxID"]);
+                            vendor.VendorCompanyBranchNo = Convert.ToString(reader["VendorCompanyBranchNo"]);
+                            vendors.Add(vendor);
                         }
                     }
                 }

@@ -428,9 +428,9 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                 case "getVendorGroupShopId":
                             string vendorGroupName = (this.Request.Params.Get("vendorGroupName") != null) ? this.Request.Params.Get("vendorGroupName") : "";
 
-                    InventoryStockCount.Vendors ven = vendor.getVendorGroupShopId(conn,Int32.Parse(vendorGroupId), vendorGroupName);
+                    InventoryStockCount.Vendors vendorGroup = vendor.getVendorGroupShopId(conn,Int32.Parse(vendorGroupId), vendorGroupName);
                     System.Web.Script.Serialization.JavaScriptSerializer ser = new System.Web.Script.Serialization.JavaScriptSerializer();
-                    string json = ser.Serialize(ven);
+                    string json = ser.Serialize(vendorGroup);
 
                     Response.Clear();
                     Response.ContentType = "application/json";
@@ -458,7 +458,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
     {
         int returnValue = 0;
 
-        string txtVendorTaxId = "";
+        string taxFieldsSql = "";
         bool hasTaxFields = false;
         int companyType = 0;
 
@@ -467,7 +467,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
             Int32.TryParse(txtCompanyType, out companyType);
             hasTaxFields = true;
 
-            txtVendorTaxId = ", VendorTaxID = @VendorTaxID, " +
+            taxFieldsSql = ", VendorTaxID = @VendorTaxID, " +
                 "VendorCompanyType = " + companyType + ", " +
                 "VendorCompanyBranchNo = @VendorCompanyBranchNo ";
         }
@@ -493,7 +493,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                " UpdateDate=" + pRoMiSeUtil.pRoMiSeUtil.FormatDateTimeForMySQL(System.DateTime.Now) + ", " +
                "VendorTermOfPayment=" + vendor.VendorTermOfPayMent + ", " +
                "VendorCreditDay=" + vendor.VendorCreditDay + "" +
-               txtVendorTaxId +
+               taxFieldsSql +
                " WHERE VendorID=" + vendor.VendorId + "";
 
         using (MySql.Data.MySqlClient.MySqlCommand cmd = new MySql.Data.MySqlClient.MySqlCommand(sql, conn))
@@ -648,7 +648,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
         {
             for (int i = 0; i < obj.Count; i++)
             {
-                InventoryStockCount.Vendors r = new InventoryStockCount.Vendors().getEachVendorGroup(conn, obj[i].VendorShopID);
+                InventoryStockCount.Vendors groupShop = new InventoryStockCount.Vendors().getEachVendorGroup(conn, obj[i].VendorShopID);
 
                 writer.WriteStartElement("row");
                 writer.WriteAttributeString("id", (i + 1).ToString());
@@ -658,7 +658,7 @@ public partial class Inventory_DataXML_VendorsDataXML : System.Web.UI.Page
                 writer.WriteCData(obj[i].VendorGroupCode);
                 writer.WriteEndElement();
                 writer.WriteElementString("cell", obj[i].VendorGroupName);
-                writer.WriteElementString("cell", r.VendorInvName); //Inv Name
+                writer.WriteElementString("cell", groupShop.VendorInvName); //Inv Name
                 writer.WriteElementString("cell", "");
                 writer.WriteElementString("cell", obj[i].VendorShopID.ToString());
                 writer.WriteEndElement();
