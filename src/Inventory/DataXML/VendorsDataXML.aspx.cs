@@ -11,7 +11,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml;
 using LoggingErrorMessage;
 using System.IO;
-using System.Globalization;
 using pRoMiSeUtil;
 using POSDBSQLFront;
 using POSMySQL.POSControl;
